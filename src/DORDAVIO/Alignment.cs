@@ -1,0 +1,12 @@
+namespace DORDAVIO
+{
+	namespace Draw
+	{
+		public enum Alignment
+		{
+			Left,
+			Center,
+			Right
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public enum EDirection {
+	Up,
+	Down,
+	Left,
+	Right
+}
