@@ -120,6 +120,8 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationQuit to every behaviour and writes the preferences.</summary>
 		public static void Quit()
 		{
+			if (HasQuit)
+				return;
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.destroyed).ToArray())
 				Call(b, "OnApplicationQuit");
 			PlayerPrefs.Save();
