@@ -307,9 +307,37 @@ public class GameManager : MonoBehaviour {
 		_mov = mov;
 	}
 
+	/// <summary>
+	/// Hands one move to the step loop once it is free, so it plays with the same animation,
+	/// history and win flow as a swipe; with animation set it waits until the move has played.
+	/// </summary>
 	IEnumerator ieSlide(Move mov, bool animation)
 	{
-		return null;
+		while (_mov != null)
+			yield return null;
+
+		_mov = mov;
+		while (animation && _mov != null)
+			yield return null;
+	}
+
+	/// <summary>
+	/// Sent by SolveBtnCtrl once the level is paid for: the level starts again from its beginning
+	/// and its stored solution is played move after move.
+	/// </summary>
+	public void doSolve()
+	{
+		StartCoroutine(ieSolve());
+	}
+
+	IEnumerator ieSolve()
+	{
+		while (_mov != null)
+			yield return null;
+
+		prepareGame(true);
+		foreach (char code in board.Solution)
+			yield return StartCoroutine(ieSlide(new Move(code), true));
 	}
 
 	public void Undo()

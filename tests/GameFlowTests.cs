@@ -204,3 +204,25 @@ public class GameFlowTests : GameTest
 		Assert.Contains("StartApp banner shown", Log());
 	}
 }
+
+public class SolveAndShareTests : GameTest
+{
+	[Fact]
+	public void SolveNeedsTheLevelPaidForThenPlaysTheSolutionToTheWin()
+	{
+		Play();
+		Program.Run("swipe right");
+		string walked = Host.Screen();
+		Program.Run("tap SolveBtn");
+		Program.Run("wait 2");
+		Assert.Equal(walked, Host.Screen());
+
+		PlayerPrefs.SetInt(DORDAVIO.Utils.Md5Encoder.Instance.Encode(1, Constant.MD5_BILL), 1);
+		Log();
+		Program.Run("tap SolveBtn");
+		Program.Run("wait 2");
+		Assert.Contains("Sound: au_winner", Log());
+		Assert.Equal(2, PlayerPrefs.GetInt(Constant.PREFS_SOLVE_LEVEL));
+		Assert.Equal(-2, GameObject.Find("WinDlg").transform.position.z, 3);
+	}
+}
