@@ -45,6 +45,7 @@ public static class Scenes
 
 		new GameObject("AudioManager").AddComponent<APP.AudioManager>();
 		new GameObject("AdsManager").AddComponent<AdsManager>();
+		new GameObject("FacebookManager").AddComponent<FacebookManager>();
 
 		TouchManager tm = new GameObject("TouchManager").AddComponent<TouchManager>();
 		tm.mainCamera = cam;

@@ -225,4 +225,24 @@ public class SolveAndShareTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt(Constant.PREFS_SOLVE_LEVEL));
 		Assert.Equal(-2, GameObject.Find("WinDlg").transform.position.z, 3);
 	}
+
+	[Fact]
+	public void ShareButtonsPostAPictureOfTheScreen()
+	{
+		Play();
+		string screen = Host.Screen();
+		Log();
+		Program.Run("tap ShareBtn");
+		string log = Log();
+		Assert.Contains("Facebook: POST me/photos", log);
+		Assert.Contains(screen, log);
+
+		Program.Run("swipe right");
+		Program.Run("swipe right");
+		Program.Run("swipe right");
+		screen = Host.Screen();
+		Log();
+		Program.Run("tap b_share");
+		Assert.Contains(screen, Log());
+	}
 }
