@@ -22,7 +22,7 @@ public static class Scenes
 		MakeCamera("Main Camera");
 		new GameObject("AudioManager").AddComponent<APP.AudioManager>();
 		GameObject play = Make("PlayBtn", 0, -1, Constant.LAYER_CTRL_Z, 2, 1, ACTION_LAYER);
-		Toggle(play, "Pp");
+		Toggle<ToggleUV>(play, "Pp");
 		play.AddComponent<PlayBtnCtrl>();
 		GameObject touch = new GameObject("TouchManager");
 		TouchManager tm = touch.AddComponent<TouchManager>();
@@ -39,7 +39,7 @@ public static class Scenes
 		GameManager gm = gmObject.AddComponent<GameManager>();
 		gm.pWall = Host.Prefab(Sprite(Make("pWall", 0, 0, 0, 1, 1, 0), "#"));
 		gm.pFloor = Host.Prefab(Make("pFloor", 0, 0, 0, 1, 1, 0));
-		gm.pBox = Host.Prefab(Toggle(Make("pBox", 0, 0, 0, 1, 1, 0), "$*"));
+		gm.pBox = Host.Prefab(Toggle<ToggleUV>(Make("pBox", 0, 0, 0, 1, 1, 0), "$*"));
 		gm.pPlayer = Host.Prefab(Sprite(Make("pPlayer", 0, 0, 0, 1, 1, 0), "@"));
 		gm.pTarget = Host.Prefab(Sprite(Make("pTarget", 0, 0, 0, 1, 1, 0), "."));
 
@@ -53,21 +53,21 @@ public static class Scenes
 		tm.inputProcess = gmObject;
 
 		float z = Constant.LAYER_CTRL_Z;
-		Button(Make(Constant.PREV_OBJECT_NAME, -2.4f, 4.4f, z, 1, 1, ACTION_LAYER), "Pp").AddComponent<PrevBtnCtrl>();
-		Button(Make(Constant.NEXT_OBJECT_NAME, 2.4f, 4.4f, z, 1, 1, ACTION_LAYER), "Nn").AddComponent<NextBtnCtrl>();
+		Toggle<ButtonUV>(Make(Constant.PREV_OBJECT_NAME, -2.4f, 4.4f, z, 1, 1, ACTION_LAYER), "Pp").AddComponent<PrevBtnCtrl>();
+		Toggle<ButtonUV>(Make(Constant.NEXT_OBJECT_NAME, 2.4f, 4.4f, z, 1, 1, ACTION_LAYER), "Nn").AddComponent<NextBtnCtrl>();
 		Text(Make(Constant.LEVEL_OBJECT_NAME, 0, 4.4f, z, 1, 1, 0), 0.6f);
 		Sprite(Make(Constant.SOLVE_OBJECT_NAME, 0, -3.2f, z, 1, 0.8f, ACTION_LAYER), "?").AddComponent<SolveBtnCtrl>();
 		Sprite(Make(Constant.HOME_OBJECT_NAME, 0, -4.3f, z, 1, 1, ACTION_LAYER), "H").AddComponent<HomeBtnCtrl>();
 		Sprite(Make("ShareBtn", 0, -4.3f, z, 1, 1, ACTION_LAYER), "S").AddComponent<ShareBtnCtrl>();
-		Button(Make(Constant.RESET_OBJECT_NAME, 0, -4.3f, z, 1, 1, ACTION_LAYER), "Rr").AddComponent<ResetBtnCtrl>();
-		Button(Make(Constant.UNDO_OBJECT_NAME, 0, -4.3f, z, 1, 1, ACTION_LAYER), "Uu").AddComponent<UndoBtnCtrl>();
+		Toggle<ButtonUV>(Make(Constant.RESET_OBJECT_NAME, 0, -4.3f, z, 1, 1, ACTION_LAYER), "Rr").AddComponent<ResetBtnCtrl>();
+		Toggle<ButtonUV>(Make(Constant.UNDO_OBJECT_NAME, 0, -4.3f, z, 1, 1, ACTION_LAYER), "Uu").AddComponent<UndoBtnCtrl>();
 
 		// The win dialog waits behind the far clip plane; DialogCtrl brings it 20 nearer.
 		GameObject dlg = Make("WinDlg", 0, 0.5f, 18, 1, 1, ACTION_LAYER);
 		dlg.AddComponent<DialogCtrl>();
 		Transform t = dlg.transform;
 		Sprite(Make("bg", 0, 0, 0, 5, 4.4f, ACTION_LAYER, t), "=");
-		Toggle(Make("t_title", 0, 1.3f, -0.1f, 3, 0.6f, 0, t), "WN");
+		Toggle<ToggleUV>(Make("t_title", 0, 1.3f, -0.1f, 3, 0.6f, 0, t), "WN");
 		Text(Make("t_level", 0, 0.4f, -0.1f, 1, 1, 0, t), 0.8f);
 		Sprite(Make("b_play", -1.5f, -1.1f, -0.1f, 1, 1, ACTION_LAYER, t), ">").AddComponent<b_playCtrl>();
 		Sprite(Make("b_share", 0, -1.1f, -0.1f, 1, 1, ACTION_LAYER, t), "S").AddComponent<b_shareCtrl>();
@@ -111,22 +111,14 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Toggle(GameObject go, string frames)
+	/// <summary>A ToggleUV or ButtonUV with the first two frames of its material, not toggled.</summary>
+	static GameObject Toggle<T>(GameObject go, string frames) where T : ToggleUV, new()
 	{
-		ToggleUV toggle = go.AddComponent<ToggleUV>();
+		T toggle = go.AddComponent<T>();
 		toggle.material = Look(frames);
 		toggle.Toggle = false;
 		toggle.normalTexture = new ImageZone(0, 0, 64, 64);
 		toggle.toggledTexture = new ImageZone(64, 0, 64, 64);
-		return go;
-	}
-
-	static GameObject Button(GameObject go, string frames)
-	{
-		ButtonUV button = go.AddComponent<ButtonUV>();
-		button.material = Look(frames);
-		button.normalTexture = new ImageZone(0, 0, 64, 64);
-		button.disableTexture = new ImageZone(64, 0, 64, 64);
 		return go;
 	}
 
