@@ -84,7 +84,6 @@ namespace UnityEngine
 	/// <summary>An orthographic camera looking along +z; Camera.main is the one tagged MainCamera.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
@@ -100,7 +99,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 o = transform.position, h = HalfView;
-			return new Ray(new Vector3(o.x + (2 * position.x / Screen.width - 1) * h.x, o.y + (2 * position.y / Screen.height - 1) * h.y, o.z + nearClipPlane), Vector3.forward);
+			return new Ray(new Vector3(o.x + (2 * position.x / Screen.width - 1) * h.x, o.y + (2 * position.y / Screen.height - 1) * h.y, o.z + nearClipPlane));
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -110,16 +109,12 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Rays run along +z, as the orthographic camera casts them.</summary>
 	public struct Ray
 	{
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
+		public Ray(Vector3 origin) { this.origin = origin; }
 
 		public Vector3 origin { get; private set; }
-		public Vector3 direction { get; private set; }
 	}
 
 	public struct RaycastHit

@@ -70,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 
 		public T AddComponent<T>() where T : Component, new()
 		{
