@@ -32,8 +32,7 @@ namespace UnityEngine
 		/// <summary>Back to a fresh start: no scene, time zero, preferences read again from disk.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in scene.ToArray())
-				Object.Destroy(go);
+			DestroyScene();
 			behaviours.Clear();
 			coroutines.Clear();
 			nextScene = null;
@@ -49,13 +48,18 @@ namespace UnityEngine
 		/// </summary>
 		public static void LoadScene(string name)
 		{
-			foreach (GameObject go in scene.ToArray())
-				Object.Destroy(go);
+			DestroyScene();
 			loading = new List<MonoBehaviour>();
 			builders[name]();
 			List<MonoBehaviour> built = loading;
 			loading = null;
 			built.ForEach(Awaken);
+		}
+
+		static void DestroyScene()
+		{
+			foreach (GameObject go in scene.ToArray())
+				Object.Destroy(go);
 		}
 
 		/// <summary>Takes an object out of the scene, as a prefab asset that Instantiate clones.</summary>
@@ -149,11 +153,14 @@ namespace UnityEngine
 			int cols = UnityEngine.Screen.width / 20, rows = UnityEngine.Screen.height / 20;
 			char[,] grid = new char[rows, cols];
 			float[,] depth = new float[rows, cols];
+			Vector3[,] centre = new Vector3[rows, cols];
 			for (int r = 0; r < rows; r++)
 				for (int c = 0; c < cols; c++)
 				{
 					grid[r, c] = ' ';
 					depth[r, c] = float.MaxValue;
+					if (cam != null)
+						centre[r, c] = cam.ScreenPointToRay(new Vector3((c + 0.5f) * 20, UnityEngine.Screen.height - (r + 0.5f) * 20)).origin;
 				}
 			foreach (GameObject go in cam == null ? new List<GameObject>() : scene)
 			{
@@ -169,7 +176,7 @@ namespace UnityEngine
 					continue;
 				for (int q = 0; q + 3 < mesh.vertices.Length && q < mesh.uv.Length; q += 4)
 				{
-					IEnumerable<Vector3> corners = mesh.vertices.Skip(q).Take(4).Select(v => pos + Vector3.Scale(scale, v));
+					Vector3[] corners = mesh.vertices.Skip(q).Take(4).Select(v => pos + Vector3.Scale(scale, v)).ToArray();
 					float x0 = corners.Min(v => v.x), x1 = corners.Max(v => v.x), y0 = corners.Min(v => v.y), y1 = corners.Max(v => v.y);
 					if (x1 - x0 < 1e-4f || y1 - y0 < 1e-4f)
 						continue;
@@ -177,7 +184,7 @@ namespace UnityEngine
 					for (int r = 0; r < rows; r++)
 						for (int c = 0; c < cols; c++)
 						{
-							Vector3 p = cam.ScreenPointToRay(new Vector3((c + 0.5f) * 20, UnityEngine.Screen.height - (r + 0.5f) * 20)).origin;
+							Vector3 p = centre[r, c];
 							if (p.x >= x0 && p.x < x1 && p.y >= y0 && p.y < y1 && z < depth[r, c])
 							{
 								grid[r, c] = ch;
