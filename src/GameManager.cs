@@ -55,6 +55,11 @@ public class GameManager : MonoBehaviour {
 
 	public void saveData()
 	{
+		// A solved board is not written back: the win has already saved the progress and cleared
+		// the board.
+		if (board.isSolved())
+			return;
+
 		board.saveData();
 
 		PlayerPrefs.SetInt(Constant.PREFS_SAVED_LEVEL, Level);

@@ -166,6 +166,27 @@ public class GameFlowTests : GameTest
 	}
 
 	[Fact]
+	public void HomeOrQuitAtTheWinDialogOpensTheNextLevelFresh()
+	{
+		WinLevelOne();
+		Program.Run("tap HomeBtn");
+		Program.Run("tap PlayBtn");
+		string fresh = Host.Screen();
+		Assert.Equal(2, Manager().Level);
+		Assert.Contains("####@@@           ####", fresh);
+		Assert.Equal(ButtonStatus.Disable, Find<ButtonUV>("UndoBtn").State);
+
+		Program.Run("tap PrevBtn");
+		Program.Run("swipe right");
+		Program.Run("swipe right");
+		Program.Run("swipe right");
+		Program.Run("quit");
+		Host.Reset();
+		Play();
+		Assert.Equal(fresh, Host.Screen());
+	}
+
+	[Fact]
 	public void EscapeTwiceWithinASecondQuitsAfterTheBackAd()
 	{
 		Play();
