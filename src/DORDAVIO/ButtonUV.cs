@@ -16,11 +16,6 @@ namespace DORDAVIO
 		/// </summary>
 		public class ButtonUV : ToggleUV
 		{
-			public ButtonUV()
-			{
-				Toggle = false;
-			}
-
 			public ButtonStatus State
 			{
 				get { return Toggle ? ButtonStatus.Disable : ButtonStatus.Normal; }
