@@ -347,7 +347,8 @@ public class GameManager : MonoBehaviour {
 
 	public void Undo()
 	{
-		if (_history.Count < 1)
+		// Ignored while a move is animating, like a swipe, so the step loop finishes that move first.
+		if (_history.Count < 1 || _mov != null)
 			return;
 
 		// History entries are chars made by Move.ToChar, so a move is rebuilt from the char popped

@@ -34,12 +34,11 @@ public class LevelGenerator : MonoBehaviour {
 
 		TextAsset binAsset = Resources.Load("LevelData", typeof (TextAsset)) as TextAsset;
 
-		StringReader sr = new StringReader(binAsset.text);
-		if(sr == null)
+		if(binAsset == null)
 		{
 			Debug.Log("Ko doc dc file data.txt hoac file khong ton tai");
 		} else {
-
+			StringReader sr = new StringReader(binAsset.text);
 			int idx = 1;
 			string line = null;
 

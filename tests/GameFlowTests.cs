@@ -45,6 +45,16 @@ public class GameFlowTests : GameTest
 		foreach (string name in new[] { "ResetBtn", "UndoBtn", "PrevBtn", "NextBtn" })
 			Assert.Equal(ButtonStatus.Disable, Find<ButtonUV>(name).State);
 		Assert.Contains("rrrr", screen);
+
+		// A left-aligned number keeps its place when it is drawn again.
+		StringUV number = Find<StringUV>(Constant.LEVEL_OBJECT_NAME);
+		number.TextAlign = Alignment.Left;
+		number.Active = true;
+		Host.Frame();
+		Vector3 drawn = number.transform.position;
+		number.Active = true;
+		Host.Frame();
+		Assert.Equal(drawn, number.transform.position);
 	}
 
 	[Fact]
@@ -111,6 +121,19 @@ public class GameFlowTests : GameTest
 		Program.Run("tap UndoBtn");
 		Assert.Equal(start, Host.Screen());
 		Assert.Contains("interstitial shown", Log());
+
+		// An undo tapped while the push still slides leaves the push to finish.
+		Program.Run("swipe right");
+		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
+		Host.Touch(centre, TouchPhase.Began);
+		Host.Frame();
+		Host.Touch(centre + new Vector2(100, 0), TouchPhase.Ended);
+		Host.Frame();
+		Program.Run("tap UndoBtn");
+		Program.Run("tap UndoBtn");
+		Assert.Equal(walked, Host.Screen());
+		Program.Run("tap UndoBtn");
+		Assert.Equal(start, Host.Screen());
 	}
 
 	[Fact]

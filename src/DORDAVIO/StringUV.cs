@@ -20,6 +20,7 @@ namespace DORDAVIO
 			public string FontDbConfig;
 			
 			FontDB fontDB;
+			Vector3 alignShift;
 			
 			void Start()
 			{
@@ -50,7 +51,10 @@ namespace DORDAVIO
 				transform.localScale = new Vector3(objStrLen, Height, 0.1f);
 				
 				// The mesh is centred on the pivot, so moving by half the width puts the pivot at
-				// the chosen edge. The shift is added each time draw runs.
+				// the chosen edge. The last draw's shift is taken off first, so a redraw keeps the
+				// same anchor.
+				transform.position -= alignShift;
+				Vector3 anchor = transform.position;
 				switch (TextAlign)
 				{
 				case Alignment.Left:
@@ -66,6 +70,7 @@ namespace DORDAVIO
 				}
 				
 				}
+				alignShift = transform.position - anchor;
 				
 				int strLength = text.Length;
 				
