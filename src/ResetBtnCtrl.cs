@@ -39,7 +39,7 @@ public class ResetBtnCtrl : MonoBehaviour {
 		if (btnUV.State != ButtonStatus.Disable) {
 			this.transform.localScale = os;
 			manager.PlaySound ("au_tap");
-			(manager as GameManager).doReset ();
+			manager.doReset ();
 			// Unlike undo, next and prev, every reset requests an interstitial.
 			adManager.ShowInterstitial ();
 		}

@@ -86,7 +86,7 @@ public class TouchManager : MonoBehaviour
 	{
 		// The axis with the larger change wins; on an exact tie the move is vertical. For example,
 		// a change of 30 in x and 40 in y gives Up or Down.
-		bool isXAxis = (Mathf.Abs(firstPos.x - secondPos.x) > Mathf.Abs(firstPos.y - secondPos.y)) ? true : false;
+		bool isXAxis = (Mathf.Abs(firstPos.x - secondPos.x) > Mathf.Abs(firstPos.y - secondPos.y));
 
 		EDirection direction = EDirection.Right;
 		if(isXAxis)

@@ -38,7 +38,7 @@ public class UndoBtnCtrl : MonoBehaviour {
 		if (btnUV.State != ButtonStatus.Disable) {
 			this.transform.localScale = os;
 			manager.PlaySound ("au_tap");
-			(manager as GameManager).Undo ();
+			manager.Undo ();
 
 			// This counter is separate from the next and prev buttons. An interstitial shows on
 			// the 2nd, 4th, 6th undo.

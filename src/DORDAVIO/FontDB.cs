@@ -69,10 +69,8 @@ namespace DORDAVIO
 							
 							UVZone uvZone = UvUtils.Instance.getUvZone(znChar, texSize);
 							
-							int key = charKey;
-							
 							// A character listed twice keeps its last entry.
-							uvDB[key] = uvZone;					
+							uvDB[charKey] = uvZone;					
 						}
 				    }
 				}		

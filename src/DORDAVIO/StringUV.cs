@@ -85,7 +85,7 @@ namespace DORDAVIO
 
 				for (int i = 0; i < strLength; ++i)
 				{
-					var uvZone = fontDB.GetCharUvZone((int)text[i]);
+					var uvZone = fontDB.GetCharUvZone(text[i]);
 					
 					// Unmapped characters leave their slots zeroed, which form degenerate
 					// triangles that draw nothing. A space only advances by charH/strLen, matching

@@ -10,11 +10,8 @@ public GameState() {
 private static GameState _me = null;
 public static GameState Instance {
             get {
-        var g = (_me == null)
-            ? new GameState()
-            : _me;
-        _me = g;
-        return g;
+        _me = (_me == null) ? new GameState() : _me;
+        return _me;
 }
 }
 

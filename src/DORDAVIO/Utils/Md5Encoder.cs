@@ -18,11 +18,8 @@ string _salt = string.Empty;
 private static Md5Encoder _instance = null;
 public static Md5Encoder Instance {
             get {
-        var m = (_instance == null)
-            ? new Md5Encoder()
-            : _instance;
-        _instance = m;
-        return m;
+        _instance = (_instance == null) ? new Md5Encoder() : _instance;
+        return _instance;
 }
 }
 
