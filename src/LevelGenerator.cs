@@ -98,34 +98,34 @@ public class LevelGenerator : MonoBehaviour {
 
 				if(datain[i] == "T")
 				{
-					board[i-2] = 1;
+					board[i-2] = (int)ECellType.Wall;
 					testLine += "#";
 				} else if(datain[i] == "K"){
-					board[i-2] = 0;
+					board[i-2] = (int)ECellType.Null;
 					testLine += " ";
 				} else if(datain[i] == "S"){
-					board[i-2] = 2;
+					board[i-2] = (int)ECellType.Floor;
 					testLine += " ";
 				} else if(datain[i] == "N1"){
-					board[i-2] = 3;
+					board[i-2] = (int)ECellType.Player;
 					testLine += "@";
 				} else if(datain[i] == "H1"){
-					board[i-2] = 4;
+					board[i-2] = (int)ECellType.Box;
 					testLine += "$";
 					// Only H1 cells are counted into Target, so H2 cells do not add to it.
 					target ++;
 				} else if(datain[i] == "D"){
-					board[i-2] = 5;
+					board[i-2] = (int)ECellType.Target;
 					testLine += ".";
 				} else if(datain[i] == "H2"){
-					board[i-2] = 7;
+					board[i-2] = (int)ECellType.BoxInTarget;
 					testLine += "*";
 				} else if(datain[i] == "N2"){
-					board[i-2] = 6;
+					board[i-2] = (int)ECellType.PlayerInTarget;
 					testLine += "+";
 				} else
 				{
-					board[i-2] = 0;
+					board[i-2] = (int)ECellType.Null;
 				}
 				
 				// new line

@@ -106,6 +106,6 @@ public class TouchManager : MonoBehaviour
 			}
 		}
 
-		inputProcess.SendMessage("OnMoving", direction, SendMessageOptions.DontRequireReceiver);
+		inputProcess.SendMessage(Constant.MOVE_ACTION_TRIGGER, direction, SendMessageOptions.DontRequireReceiver);
 	}
 }
