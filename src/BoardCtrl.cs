@@ -65,7 +65,7 @@ public class BoardCtrl {
 	/// <summary>
 	/// Every value other than Up, Down and Left maps to Left, and that includes Right.
 	/// </summary>
-	public EDirection getOpposize(EDirection direction) {
+	public EDirection getOpposite(EDirection direction) {
 		switch(direction) {
 		case EDirection.Up:
 			return EDirection.Down;
@@ -262,20 +262,20 @@ public class BoardCtrl {
 	public void undoMove(Move mov) {
 		Vector2 nextSteps1 = getNextPositionBy (mov.Direction, 1);
 		// A step of -1 goes opposite the direction: this is the cell the player came from.
-		Vector2 nextSteps2 = getNextPositionBy (mov.Direction, -1);
+		Vector2 prevPos = getNextPositionBy (mov.Direction, -1);
 		
 		ECellType from = (getPrefabType (playerPos) == ECellType.Player ? ECellType.Floor : ECellType.Target);
 		string playerID = getPrefabID (playerPos);
 		// The player returns before the box does. That leaves the player's old cell as Floor or
 		// Target for the box check below.
-		ECellType to = (getPrefabType (nextSteps2) == ECellType.Floor ? ECellType.Player : ECellType.PlayerInTarget);
+		ECellType to = (getPrefabType (prevPos) == ECellType.Floor ? ECellType.Player : ECellType.PlayerInTarget);
 		setPrefabID (playerPos, null);
 		setPrefabType (playerPos, from);
-		setPrefabID (nextSteps2, playerID);
-		setPrefabType (nextSteps2, to);
+		setPrefabID (prevPos, playerID);
+		setPrefabType (prevPos, to);
 
 		Vector2 oldPos = playerPos;
-		playerPos = nextSteps2;
+		playerPos = prevPos;
 
 		if (mov.Pushed) {
 			// nextSteps1 was computed from the old playerPos, so it is still the cell the box was

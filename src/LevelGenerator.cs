@@ -32,13 +32,13 @@ public class LevelGenerator : MonoBehaviour {
 	{
 		Debug.Log("File saved : " + Application.persistentDataPath);
 
-		TextAsset binAsset = Resources.Load("LevelData", typeof (TextAsset)) as TextAsset;
+		TextAsset textAsset = Resources.Load("LevelData", typeof (TextAsset)) as TextAsset;
 
-		if(binAsset == null)
+		if(textAsset == null)
 		{
 			Debug.Log("Ko doc dc file data.txt hoac file khong ton tai");
 		} else {
-			StringReader sr = new StringReader(binAsset.text);
+			StringReader sr = new StringReader(textAsset.text);
 			int idx = 1;
 			string line = null;
 

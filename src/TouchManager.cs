@@ -44,23 +44,23 @@ public class TouchManager : MonoBehaviour
             // from where the touch began to where it ended.
             if (Physics.Raycast(ray, out _hit, 10, actionLayer))
             {
-                GameObject friend = _hit.transform.gameObject;
-                _newTouchList.Add(friend);
+                GameObject hitObject = _hit.transform.gameObject;
+                _newTouchList.Add(hitObject);
                 if (touch.phase == TouchPhase.Began) 
 				{
-					friend.SendMessage(Constant.TOUCH_DOWN_TRIGGER, friend, SendMessageOptions.DontRequireReceiver);
+					hitObject.SendMessage(Constant.TOUCH_DOWN_TRIGGER, hitObject, SendMessageOptions.DontRequireReceiver);
 				}
                 if (touch.phase == TouchPhase.Ended) 
 				{
-					friend.SendMessage(Constant.TOUCH_UP_TRIGGER, friend, SendMessageOptions.DontRequireReceiver);
+					hitObject.SendMessage(Constant.TOUCH_UP_TRIGGER, hitObject, SendMessageOptions.DontRequireReceiver);
 				}
                 if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) 
 				{
-					friend.SendMessage(Constant.TOUCH_STAY_TRIGGER, friend, SendMessageOptions.DontRequireReceiver);
+					hitObject.SendMessage(Constant.TOUCH_STAY_TRIGGER, hitObject, SendMessageOptions.DontRequireReceiver);
 				}
                 if (touch.phase == TouchPhase.Canceled) 
 				{
-					friend.SendMessage(Constant.TOUCH_EXIT_TRIGGER, friend, SendMessageOptions.DontRequireReceiver);
+					hitObject.SendMessage(Constant.TOUCH_EXIT_TRIGGER, hitObject, SendMessageOptions.DontRequireReceiver);
 				}
             } else {
 				if(touch.phase == TouchPhase.Began)

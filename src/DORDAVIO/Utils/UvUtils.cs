@@ -21,31 +21,31 @@ public static UvUtils Instance
         /// it. Zone (64,32) sized 128x64 on a 256x128 texture gives bottomLeft (0.25,0.25) and size
         /// 0.5 by 0.5.
         /// </summary>
-        public UVZone getUvZone(ImageZone imgRect, Vector2 textSize) {
-            if (textSize.x <= 0 || textSize.y <= 0 || imgRect.topLeftPosition.x > textSize.x || imgRect.topLeftPosition.y > textSize.y) {
+        public UVZone getUvZone(ImageZone imgRect, Vector2 texSize) {
+            if (texSize.x <= 0 || texSize.y <= 0 || imgRect.topLeftPosition.x > texSize.x || imgRect.topLeftPosition.y > texSize.y) {
                 return null;
             }
 
-            float height = (imgRect.topLeftPosition.y + imgRect.height) > textSize.y ? (textSize.y - imgRect.topLeftPosition.y) : imgRect.height;
-            float width = (imgRect.topLeftPosition.x + imgRect.width) > textSize.x ? (textSize.x - imgRect.topLeftPosition.x) : imgRect.width;
+            float height = (imgRect.topLeftPosition.y + imgRect.height) > texSize.y ? (texSize.y - imgRect.topLeftPosition.y) : imgRect.height;
+            float width = (imgRect.topLeftPosition.x + imgRect.width) > texSize.x ? (texSize.x - imgRect.topLeftPosition.x) : imgRect.width;
             // Image y runs down from the top and UV y runs up from the bottom, so the zone's
             // bottom edge, top plus height, is flipped.
-            Vector2 bottomLeftPoint = new Vector2(imgRect.topLeftPosition.x / textSize.x,
-                                                  1 - (imgRect.topLeftPosition.y + height) / textSize.y);
+            Vector2 bottomLeftPoint = new Vector2(imgRect.topLeftPosition.x / texSize.x,
+                                                  1 - (imgRect.topLeftPosition.y + height) / texSize.y);
 
-            return new UVZone(bottomLeftPoint, width / textSize.x, height / textSize.y);
+            return new UVZone(bottomLeftPoint, width / texSize.x, height / texSize.y);
         }
 
         public UVZone getUvZone(ImageZone imgRect, Material material) {
-            Vector2 textSize = new Vector2(material.mainTexture.width, material.mainTexture.height);
-            return getUvZone(imgRect, textSize);
+            Vector2 texSize = new Vector2(material.mainTexture.width, material.mainTexture.height);
+            return getUvZone(imgRect, texSize);
         }
 
         /// <summary>
         /// Null whenever getUvZone rejects the zone.
         /// </summary>
-        public Vector2[] getUvPoints(ImageZone imgRec, Vector2 textSize) {
-            UVZone UVRect = getUvZone(imgRec, textSize);
+        public Vector2[] getUvPoints(ImageZone imgRec, Vector2 texSize) {
+            UVZone UVRect = getUvZone(imgRec, texSize);
             if (UVRect != null) {
                 return UVRect.getUVPoints();
             } else {

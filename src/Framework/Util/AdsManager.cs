@@ -17,7 +17,7 @@ namespace Framework.Util
 		private string admobFullyId = "YOUR_ADMOB_INTERSTITIAL_ID";
 
 		private bool swapAds = true;
-		private int SHOW_BANNER_TIME_RELAY = 30;
+		private int SHOW_BANNER_TIME_DELAY = 30;
 		private int SHOW_INTERVAL_TIME_SEQ = 180;
 
 		void Awake() {
@@ -37,7 +37,7 @@ namespace Framework.Util
 		}
 
 		void Start() {
-			StartCoroutine (ieShowBanner(SHOW_BANNER_TIME_RELAY));
+			StartCoroutine (ieShowBanner(SHOW_BANNER_TIME_DELAY));
 			StartCoroutine (ieShowInterstitial(SHOW_INTERVAL_TIME_SEQ));
 		}
 
@@ -70,9 +70,9 @@ namespace Framework.Util
 			return new AdRequest.Builder().Build();
 		}
 
-		IEnumerator ieShowBanner(int timeRelay) {
+		IEnumerator ieShowBanner(int timeDelay) {
 			// The first banner comes after 30 s. After that the two networks swap every 90 s.
-			yield return new WaitForSeconds(timeRelay);
+			yield return new WaitForSeconds(timeDelay);
 
 			bool sw = true;
 			while (true) {
