@@ -88,7 +88,7 @@ public static class Program
 	}
 
 	/// <summary>A touch that begins at one point and ends, a frame later, at another.</summary>
-	static void Press(Vector2 from, Vector2 to)
+	public static void Press(Vector2 from, Vector2 to)
 	{
 		Host.Touch(from, TouchPhase.Began);
 		Host.Frame();

@@ -125,10 +125,7 @@ public class GameFlowTests : GameTest
 		// An undo tapped while the push still slides leaves the push to finish.
 		Program.Run("swipe right");
 		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
-		Host.Touch(centre, TouchPhase.Began);
-		Host.Frame();
-		Host.Touch(centre + new Vector2(100, 0), TouchPhase.Ended);
-		Host.Frame();
+		Program.Press(centre, centre + new Vector2(100, 0));
 		Program.Run("tap UndoBtn");
 		Program.Run("tap UndoBtn");
 		Assert.Equal(walked, Host.Screen());
